@@ -337,9 +337,3 @@ public class MenuControlle : MonoBehaviour
         }
     }
 }
-
-[System.Serializable]
-public enum ControlMenuFuntions
-{
-    PAUSE, MENU
-}

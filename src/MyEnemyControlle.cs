@@ -41,7 +41,7 @@ public class MyEnemyControlle : MonoBehaviour
         anim = GetComponent<Animator>();
         agent = GetComponent<NavMeshAgent>();
 
-        // Health starts full each spawn; hitsystem counts it down and death happens at zero or
+        // Health starts full each spawn; GetHit counts it down and death happens at zero or
         // below.
         vida = vidaMax;
 
@@ -74,7 +74,7 @@ public class MyEnemyControlle : MonoBehaviour
     }
 
     /////// SYSTEM DAMAGE OR HIT 
-    public void hitsystem(int dano)
+    public void GetHit(int dano)
     {
         // Once dead, further hits are ignored so the death trigger and destroy timer run only
         // once.

@@ -490,17 +490,3 @@ public class SlimeAI : MonoBehaviour
         }
     }
 }
-
-[System.Serializable]
-public enum enemyState
-{
-    IDLE,
-    ALERT,
-    FOLLOW,
-    WHAT,
-    FURY,
-
-    PATROL,
-    EXPLORE
-    
-}

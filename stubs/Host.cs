@@ -12,12 +12,14 @@ namespace UnityEngine
         /// <summary>Builds the scene of a build index; SceneManager.LoadScene calls it too.</summary>
         public static Action<int> SceneBuilder { set => Engine.builder = value; }
 
-        /// <summary>Starts the program afresh in that scene.</summary>
+        /// <summary>Starts the program afresh in that scene and runs its first frame.</summary>
         public static void Start(int scene)
         {
             Time.timeScale = 1f;
             Engine.quit = false;
+            Input.axes.Clear();
             Engine.Load(scene);
+            Engine.Frame();
         }
 
         public static void Frame() => Engine.Frame();

@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : Play
+{
+    SlimeAI Slime => Get<SlimeAI>("Slime");
+
+    [Fact]
+    public void J17_A_slime_that_sees_the_player_chases_winds_up_and_hurts_it()
+    {
+        Put("Player", 12, -2.5f);
+        Wait(0.1f);
+        Assert.Equal(enemyState.ALERT, Slime.state);
+        Wait(5);
+        Assert.Equal(enemyState.FOLLOW, Slime.state);
+        Wait(1);
+        Assert.InRange(Position("Slime").z, -1.6f, -1.4f);
+        Assert.Equal(150, Stats.lifePlayer);
+        Wait(5);
+        Assert.Equal(true, Param("Slime", "Attack"));
+        Assert.Equal(140, Stats.lifePlayer);
+    }
+
+    [Fact]
+    public void J17_A_calm_slime_idles_then_patrols_over_the_waypoints()
+    {
+        var seen = new HashSet<enemyState>();
+        for (int i = 0; i < 1000 && !seen.Contains(enemyState.PATROL); i++)
+        {
+            Host.Frame();
+            seen.Add(Slime.state);
+        }
+        Assert.Contains(enemyState.IDLE, seen);
+        Assert.Contains(enemyState.PATROL, seen);
+        var target = Get<UnityEngine.AI.NavMeshAgent>("Slime").destination;
+        Assert.Contains(target, System.Array.ConvertAll(Get<GameManager>("GameManager").slimeWayPoint, w => w.position));
+        Wait(3);
+        Assert.NotEqual(12f, Position("Slime").x);
+    }
+
+    [Fact]
+    public void J17_A_slime_explores_where_the_player_left_is_furious_when_hit_and_dies_once()
+    {
+        Put("Player", 12, -2.5f);
+        Wait(0.1f);
+        Put("Player", 12, -8);
+        Wait(5);
+        Assert.Equal(enemyState.EXPLORE, Slime.state);
+        Assert.Equal(-8f, Get<UnityEngine.AI.NavMeshAgent>("Slime").destination.z);
+
+        Call("Slime", "GetHit", 10);
+        Assert.Equal(enemyState.FURY, Slime.state);
+        Assert.Equal(true, Param("Slime", "Gethit"));
+        Call("Slime", "GetHit", 20);
+        Assert.Equal(true, Param("Slime", "Die"));
+        Call("Slime", "GetHit", 20);
+        Assert.Equal(0, Slime.HP);
+        Wait(2.4f);
+        Assert.NotNull(Find("Slime"));
+        Wait(0.2f);
+        Assert.Null(Find("Slime"));
+    }
+
+    [Fact]
+    public void J18_A_furious_orc_chases_and_hits_with_its_normal_or_swing_attack()
+    {
+        Call("Orc", "OrcControlMethod", true);
+        Assert.Equal(enemyState.FURY, Get<OrcNormalAI>("Orc").state);
+        Put("Player", -12, -5);
+        Wait(7);
+        bool swing = Param("Orc", "Swing Attack") is true;
+        Assert.True(swing || Param("Orc", "Attack") is true);
+        Assert.Equal(swing ? 120 : 140, Stats.lifePlayer);
+    }
+
+    [Fact]
+    public void J19_The_boss_chases_and_strikes_with_attack_type_one_or_three()
+    {
+        Call("RedOrcBoss", "BossControlMethod", true);
+        Put("Player", 0, -32);
+        Wait(7.5f);
+        int type = (int)Param("RedOrcBoss", "TiposDeAtaque");
+        Assert.Contains(type, new[] { 1, 3 });
+        if (type == 1)
+        {
+            Assert.Equal(1, Host.Emitted(Get<ParticleSystem>("BossAttackFx")));
+            Assert.Equal(130, Stats.lifePlayer);
+        }
+        else
+        {
+            Assert.Equal(1, Count("Explosion(Clone)"));
+            Assert.Equal(110, Stats.lifePlayer);
+        }
+    }
+
+    [Fact]
+    public void J19_Every_third_hit_is_heavy_and_each_flashes_the_body()
+    {
+        var body = Get<Renderer>("BossBody").material;
+        Call("RedOrcBoss", "GetHit", 1);
+        Wait(0.04f);
+        Assert.Equal(Color.red, body.color);
+        Assert.Equal(true, Param("RedOrcBoss", "GetHitLeve"));
+        Assert.Null(Param("RedOrcBoss", "Gethit"));
+        Wait(1);
+        Assert.Equal(Color.white, body.color);
+        Call("RedOrcBoss", "GetHit", 1);
+        Assert.Null(Param("RedOrcBoss", "Gethit"));
+        Call("RedOrcBoss", "GetHit", 1);
+        Assert.Equal(true, Param("RedOrcBoss", "Gethit"));
+        Assert.Equal(enemyState.FURY, Get<OrcRedBossAI>("RedOrcBoss").state);
+    }
+
+    [Fact]
+    public void J19_The_boss_walking_into_a_tree_attacks_it_and_leaves_a_dead_tree()
+    {
+        Put("Player", 0, -12);
+        Call("RedOrcBoss", "BossControlMethod", true);
+        Wait(2);
+        Assert.Null(Find("Tree"));
+        Assert.Equal(1, Count("DeadTree(Clone)"));
+        Assert.Contains((int)Param("RedOrcBoss", "TiposDeAtaque"), new[] { 2, 4 });
+    }
+
+    [Fact]
+    public void J20_The_sentry_alerts_then_attacks_spawning_its_damage_zone()
+    {
+        Put("Player", -12, -10);
+        Wait(0.1f);
+        Assert.Equal(enemyState.ALERT, Get<MyEnemyControlle>("Sentry").states);
+        Wait(10.5f);
+        Assert.Equal(true, Param("Sentry", "Attak01"));
+        Assert.Equal(1, Count("DamageZone(Clone)"));
+        Assert.Equal(Position("SentryDamagePoint"), Position("DamageZone(Clone)"));
+    }
+
+    [Fact]
+    public void J20_The_player_kills_the_sentry_and_later_hits_do_not_delay_its_removal()
+    {
+        Put("Player", -12, -13.5f);
+        Key(KeyCode.Tab);
+        Fire();
+        Assert.Equal(true, Param("Sentry", "Dano"));
+        Fire();
+        Assert.Equal(true, Param("Sentry", "Dead"));
+        Wait(3);
+        Fire();
+        Wait(1.6f);
+        Assert.Null(Find("Sentry"));
+    }
+}

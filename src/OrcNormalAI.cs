@@ -460,7 +460,7 @@ public class OrcNormalAI : MonoBehaviour
         rotation = Quaternion.LookRotation((_gamemanager.player.position - transform.position).normalized);
         // Slerp by speed times deltaTime turns a fraction of the way each frame, so the orc eases
         // toward the player rather than snapping.
-        transform.rotation = Quaternion.Slerp(transform.rotation, rotation, _gamemanager.slimeLookAtSpeed * Time.deltaTime);
+        transform.rotation = Quaternion.Slerp(transform.rotation, rotation, _gamemanager.orcLookAtSpeed * Time.deltaTime);
     }
     void OnTriggerEnter(Collider other)
     {

@@ -98,20 +98,20 @@ public class OrcRedBossAI : MonoBehaviour
         Debug.Log("ESTOU EXPLORE");
         yield return new WaitUntil(() => agent.remainingDistance <= 0);
         isWhat = true;
-        yield return new WaitForSeconds(_gamemanager.SlimeWaitTime);
+        yield return new WaitForSeconds(_gamemanager.bossWaitTime);
         isWhat = false;
         StayStill(90, enemyState.PATROL, enemyState.IDLE);
     }
     IEnumerator Idle()
     {
         Debug.Log("ESTOU IDLE");
-        yield return new WaitForSeconds(_gamemanager.SlimeWaitTime);
+        yield return new WaitForSeconds(_gamemanager.bossWaitTime);
         StayStill(50, enemyState.PATROL, enemyState.IDLE);
     }
     IEnumerator Alert()
     {
         Debug.Log("ESTOU ALERTA");
-        yield return new WaitForSeconds(_gamemanager.SlimeWaitAlert);
+        yield return new WaitForSeconds(_gamemanager.bossWaitAlert);
         if (Visibleplayer)
         {
             ChangeState(enemyState.FOLLOW);
@@ -475,7 +475,7 @@ public class OrcRedBossAI : MonoBehaviour
     {
         Quaternion rotation;
         rotation = Quaternion.LookRotation((_gamemanager.player.position - transform.position).normalized);
-        transform.rotation = Quaternion.Slerp(transform.rotation, rotation, _gamemanager.slimeLookAtSpeed * Time.deltaTime);
+        transform.rotation = Quaternion.Slerp(transform.rotation, rotation, _gamemanager.bossLookAtSpeed * Time.deltaTime);
     }
     void OnTriggerEnter(Collider other)
     {

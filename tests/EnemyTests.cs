@@ -124,6 +124,24 @@ public class EnemyTests : Play
     }
 
     [Fact]
+    public void J18_J19_The_orc_and_the_boss_read_their_own_settings()
+    {
+        var settings = Get<GameManager>("GameManager");
+        settings.bossWaitAlert = 1;
+        settings.slimeLookAtSpeed = 50;
+        settings.orcLookAtSpeed = settings.bossLookAtSpeed = 0;
+        Put("Player", -12, -2.5f);
+        Wait(0.5f);
+        Assert.Equal(enemyState.ALERT, Get<OrcNormalAI>("Orc").state);
+        Assert.Equal(1f, Find("Orc").transform.forward.z);
+        Put("Player", 0, -30.5f);
+        Wait(0.5f);
+        Assert.Equal(1f, Find("RedOrcBoss").transform.forward.z);
+        Wait(0.6f);
+        Assert.Equal(enemyState.FOLLOW, Get<OrcRedBossAI>("RedOrcBoss").state);
+    }
+
+    [Fact]
     public void J20_The_sentry_alerts_then_attacks_spawning_its_damage_zone()
     {
         Put("Player", -12, -10);

@@ -233,6 +233,8 @@ public class PlayerTests : Play
         Assert.Equal(130, Stats.lifePlayer);
         Assert.Equal(130, Slider("HealthSlider"));
         Assert.Equal(true, Param("Player", "GetHit"));
+        Call("Player", "PointHealThePlayed", 10);
+        Assert.Equal(140, Slider("HealthSlider"));
         Call("Slime", "GetHit", 1);
         Assert.Equal(enemyState.FURY, Get<SlimeAI>("Slime").state);
 
@@ -278,6 +280,7 @@ public class PlayerTests : Play
         Assert.Equal(950, Slider("ExperienceSlider"));
         Assert.Equal(1200, Get<UnityEngine.UI.Slider>("ExperienceSlider").maxValue);
         Assert.Equal(700, Get<UnityEngine.UI.Slider>("HealthSlider").maxValue);
+        Assert.Equal(400, Slider("EnergySlider"));
     }
 
     [Fact]

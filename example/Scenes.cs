@@ -27,7 +27,7 @@ public static class Scenes
     {
         var g = new GameObject(name);
         g.transform.parent = parent?.transform;
-        g.transform.position = (parent == null ? Vector3.zero : parent.transform.position) + new Vector3(x, 0, z);
+        g.transform.position = (parent == null ? new Vector3() : parent.transform.position) + new Vector3(x, 0, z);
         g.SetActive(active);
         return g;
     }
@@ -260,7 +260,7 @@ public static class Scenes
 
         // Shared settings.
         var manager = Make("GameManager").AddComponent<GameManager>();
-        manager.cores = new[] { Color.white, Color.red };
+        manager.cores = new[] { new Color(1, 1, 1), Color.red };
         manager.player = player.transform;
         manager.slimeWayPoint = new[] { Make("Waypoint1", 12, 4).transform, Make("Waypoint2", 15, 2).transform, Make("Waypoint3", 15, -2).transform };
         manager.distanceToAttackSlime = 1;

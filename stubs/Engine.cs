@@ -40,7 +40,7 @@ namespace UnityEngine
         internal static object Invoke(object target, MethodInfo m, object value) =>
             m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
 
-        static bool Runs(MonoBehaviour b) => b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour b) => !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
 
         static void Each(string message)
         {
@@ -56,7 +56,7 @@ namespace UnityEngine
             time += Time.deltaTime;
             Input.NextFrame();
             List<MonoBehaviour> fresh;
-            while ((fresh = Live<MonoBehaviour>().Where(b => b.enabled && !b.started).ToList()).Count > 0)
+            while ((fresh = Live<MonoBehaviour>().Where(b => !b.started).ToList()).Count > 0)
                 foreach (var b in fresh.Where(Runs))
                 {
                     b.started = true;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Tab, Escape, I, K, N }
+    public enum KeyCode { Tab, Escape, I, K, N }
 
     /// <summary>Keys and buttons are down for the one frame after the example presses them.</summary>
     public static class Input

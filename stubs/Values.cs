@@ -17,9 +17,9 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 forward => new Vector3(0, 0, 1);
+        internal static Vector3 zero => new Vector3(0, 0, 0);
+        internal static Vector3 one => new Vector3(1, 1, 1);
+        internal static Vector3 forward => new Vector3(0, 0, 1);
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -51,7 +51,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+        internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -142,7 +142,7 @@ namespace UnityEngine
 
         public static Color red => new Color(1, 0, 0);
         public static Color green => new Color(0, 1, 0);
-        public static Color white => new Color(1, 1, 1);
+        internal static Color white => new Color(1, 1, 1);
 
         internal static Color Lerp(Color x, Color y, float t) =>
             new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
@@ -188,7 +188,7 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
+        internal int value;
 
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
@@ -200,7 +200,7 @@ namespace UnityEngine
     {
         /// <summary>0.02 s of game time times timeScale, every frame.</summary>
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
     }
 

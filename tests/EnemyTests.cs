@@ -104,7 +104,7 @@ public class EnemyTests : Play
         Assert.Equal(true, Param("RedOrcBoss", "GetHitLeve"));
         Assert.Null(Param("RedOrcBoss", "Gethit"));
         Wait(1);
-        Assert.Equal(Color.white, body.color);
+        Assert.Equal(new Color(1, 1, 1), body.color);
         Call("RedOrcBoss", "GetHit", 1);
         Assert.Null(Param("RedOrcBoss", "Gethit"));
         Call("RedOrcBoss", "GetHit", 1);

@@ -19,7 +19,13 @@ public abstract class Play
 
     protected static GameObject Find(string name) => Host.Objects.FirstOrDefault(g => g.name == name);
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
-    protected static bool Active(string name) => Find(name).activeInHierarchy;
+    protected static bool Active(string name)
+    {
+        for (var t = Find(name).transform; t != null; t = t.parent)
+            if (!t.gameObject.activeSelf)
+                return false;
+        return true;
+    }
     protected static int Count(string name) => Host.Objects.Count(g => g.name == name);
     protected static SystemControllePlayer Stats => Get<SystemControllePlayer>("PlayerSystem");
     protected static Myplayercontrolle Player => Get<Myplayercontrolle>("Player");

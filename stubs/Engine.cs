@@ -49,12 +49,9 @@ namespace UnityEngine
                     Invoke(b, m, null);
         }
 
-        internal static void Frame()
+        /// <summary>Start, once, for each live behaviour that has not had it, before its first Update or trigger.</summary>
+        static void StartAll()
         {
-            frame++;
-            Time.deltaTime = 0.02f * Time.timeScale;
-            time += Time.deltaTime;
-            Input.NextFrame();
             List<MonoBehaviour> fresh;
             while ((fresh = Live<MonoBehaviour>().Where(b => !b.started).ToList()).Count > 0)
                 foreach (var b in fresh.Where(Runs))
@@ -63,6 +60,15 @@ namespace UnityEngine
                     if (Method(b.GetType(), "Start") is MethodInfo m)
                         Invoke(b, m, null);
                 }
+        }
+
+        internal static void Frame()
+        {
+            frame++;
+            Time.deltaTime = 0.02f * Time.timeScale;
+            time += Time.deltaTime;
+            Input.NextFrame();
+            StartAll();
             if (Time.timeScale != 0f)
                 Each("FixedUpdate");
             Each("Update");
@@ -70,6 +76,7 @@ namespace UnityEngine
                 if (Runs(b))
                     b.StepRoutines();
             Each("LateUpdate");
+            StartAll();
             foreach (var r in Live<Rigidbody>())
                 r.transform.position += r.velocity * Time.deltaTime;
             foreach (var a in Live<NavMeshAgent>())

@@ -161,6 +161,13 @@ public class MenuTests : Play
         Wait(3);
         Assert.True(Active("NightIcon"));
         Assert.False(Active("DayIcon"));
+
+        day.hours = 4;
+        Wait(3);
+        Assert.InRange(Get<UnityEngine.Rendering.PostProcessing.PostProcessVolume>("NightVolume").weight, 0.4f, 0.6f);
+        Wait(9);
+        Assert.InRange(Get<UnityEngine.Rendering.PostProcessing.PostProcessVolume>("DuskVolume").weight, 0, 0.05f);
+        Assert.True(Active("DayIcon"));
     }
 
     [Fact]

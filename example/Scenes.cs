@@ -1,6 +1,5 @@
 // The host's part: the two scenes (what the scene files and prefabs would hold) and the clip
 // tables (the events that the animation clips send). Missing art is plain placeholder objects.
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using TMPro;

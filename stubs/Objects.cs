@@ -79,7 +79,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
 
         public static Object FindObjectOfType(Type type) =>
-            Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+            Engine.Live<Component>().FirstOrDefault(type.IsInstanceOfType);
     }
 
     public sealed class GameObject : Object

@@ -22,7 +22,14 @@ public static class Program
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#"))
                 continue;
-            Run(words);
+            try
+            {
+                Run(words);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
     }
 
@@ -84,6 +91,7 @@ public static class Program
     static string Text(object v) => v switch
     {
         null => "null",
+        Material m => m.color.ToString(),
         UnityEngine.Object o => o.name,
         string s => "\"" + s + "\"",
         IEnumerable e => "[" + string.Join(", ", e.Cast<object>().Select(Text)) + "]",

@@ -333,6 +333,7 @@ public static class Scenes
         var grass = Make("Grass", 3, 3);
         grass.AddComponent<Grass>().fxHit = grass.AddComponent<ParticleSystem>();
         var grassNix = Make("GrassNix", -3, 3);
+        grassNix.transform.localScale = new Vector3(1.2f, 1.6f, 1.2f);
         grassNix.AddComponent<ZendaNix.Grass>().fxHit = grassNix.AddComponent<ParticleSystem>();
         var drop = Make("Drop", 3, -3).AddComponent<SystemDrop>();
         drop.items = dropItems;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine: objects, components, behaviours, transforms,
-// Instantiate/Destroy/Find, SendMessage and coroutines, as ../shared/HOST.md part 1 describes.
+// Instantiate/Destroy/Find, SendMessage and coroutines, as README.md describes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,11 +14,10 @@ namespace UnityEngine
         internal bool destroyed;
         public virtual string name { get; set; }
 
-        public override string ToString() => name;
-
         /// <summary>
         /// Copies the whole hierarchy and its components into the scene, active; references that
-        /// point inside the copied hierarchy are remapped to the copy's own parts.
+        /// point inside the copied hierarchy are remapped to the copy's own parts. The copy's audio
+        /// sources that have a clip play.
         /// </summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -34,6 +33,8 @@ namespace UnityEngine
             copy.SetActive(true);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
+            foreach (var source in map.Values.OfType<AudioSource>().Where(a => a.clip != null && a.gameObject.activeInHierarchy))
+                source.Play(); // play on awake
             return (T)map[original];
         }
 
@@ -243,8 +244,8 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
-            set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+            get => parentTransform == null ? localRotation : Quaternion.Multiply(parentTransform.rotation, localRotation);
+            set => localRotation = parentTransform == null ? value : Quaternion.Multiply(Quaternion.Inverse(parentTransform.rotation), value);
         }
 
         public Vector3 forward => rotation * Vector3.forward;

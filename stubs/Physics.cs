@@ -78,7 +78,10 @@ namespace UnityEngine.AI
             if (left <= stoppingDistance)
                 return;
             var way = Left.normalized;
-            transform.position += way * System.Math.Min(speed * Time.deltaTime, left - stoppingDistance);
+            if (speed * Time.deltaTime < left - stoppingDistance)
+                transform.position += way * (speed * Time.deltaTime);
+            else // arrives: on the target, or a hair inside the stopping distance, so that rounding leaves it within
+                transform.position = new Vector3(target.x, transform.position.y, target.z) - way * System.Math.Max(0f, stoppingDistance - 1e-4f);
             transform.rotation = Quaternion.LookRotation(way);
         }
     }

@@ -35,8 +35,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-
-        public override string ToString() => width + " x " + height;
     }
 
     /// <summary>A display with three modes, showing 1920 x 1080 full screen at start.</summary>

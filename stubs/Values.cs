@@ -22,13 +22,11 @@ namespace UnityEngine
         internal static Vector3 forward => new Vector3(0, 0, 1);
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+        public Vector3 normalized => magnitude > 1e-5f ? this * (1f / magnitude) : zero;
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         internal static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -41,9 +39,9 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        internal float x, y, z, w;
 
-        public Quaternion(float x, float y, float z, float w)
+        internal Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
             this.y = y;
@@ -53,7 +51,7 @@ namespace UnityEngine
 
         internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
+        internal static Quaternion Multiply(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
             a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
@@ -75,7 +73,7 @@ namespace UnityEngine
         }
 
         /// <summary>Degrees; applied about z, then x, then y.</summary>
-        public static Quaternion Euler(float x, float y, float z) => Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
+        public static Quaternion Euler(float x, float y, float z) => Multiply(Multiply(Axis(0, 1, 0, y), Axis(1, 0, 0, x)), Axis(0, 0, 1, z));
 
         /// <summary>Faces forward with the world's up kept up; a zero vector gives identity.</summary>
         public static Quaternion LookRotation(Vector3 forward)
@@ -130,7 +128,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
+        internal float r, g, b, a;
 
         public Color(float r, float g, float b, float a = 1f)
         {
@@ -153,8 +151,8 @@ namespace UnityEngine
 
     public struct GradientColorKey
     {
-        public Color color;
-        public float time;
+        internal Color color;
+        internal float time;
 
         public GradientColorKey(Color col, float time)
         {

@@ -17,7 +17,13 @@ namespace UnityEngine
         {
             Time.timeScale = 1f;
             Engine.quit = false;
+            Engine.sceneToLoad = -1;
             Input.axes.Clear();
+            Input.nextKeys.Clear();
+            Input.nextButtons.Clear();
+            Input.nextWheel = 0f;
+            Screen.SetResolution(1920, 1080, true);
+            QualitySettings.level = 0;
             Engine.Load(scene);
             Engine.Frame();
         }

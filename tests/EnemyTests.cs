@@ -63,35 +63,41 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J18_A_furious_orc_chases_and_hits_with_its_normal_or_swing_attack()
+    public void J18_A_furious_orc_chases_and_hits_with_its_normal_then_its_swing_attack()
     {
         Call("Orc", "OrcControlMethod", true);
         Assert.Equal(enemyState.FURY, Get<OrcNormalAI>("Orc").state);
         Put("Player", -12, -5);
         Wait(7);
-        bool swing = Param("Orc", "Swing Attack") is true;
-        Assert.True(swing || Param("Orc", "Attack") is true);
-        Assert.Equal(swing ? 120 : 140, Stats.lifePlayer);
+        Assert.Equal(true, Param("Orc", "Attack"));
+        Assert.Null(Param("Orc", "Swing Attack"));
+        Assert.Equal(140, Stats.lifePlayer);
+        Wait(21);
+        Assert.Null(Param("Orc", "Swing Attack"));
+        Assert.Equal(120, Stats.lifePlayer);
+        Wait(1);
+        Assert.Equal(true, Param("Orc", "Swing Attack"));
+        Assert.Equal(90, Stats.lifePlayer);
     }
 
     [Fact]
-    public void J19_The_boss_chases_and_strikes_with_attack_type_one_or_three()
+    public void J19_The_boss_chases_to_its_stopping_distance_and_strikes_with_attack_type_three_then_one()
     {
+        Put("Player", 0, -15);
+        Host.Axis("Vertical", -1);
+        Host.Frame();
+        Host.Axis("Vertical", 0);
         Call("RedOrcBoss", "BossControlMethod", true);
-        Put("Player", 0, -32);
-        Wait(7.5f);
-        int type = (int)Param("RedOrcBoss", "TiposDeAtaque");
-        Assert.Contains(type, new[] { 1, 3 });
-        if (type == 1)
-        {
-            Assert.Equal(1, Host.Emitted(Get<ParticleSystem>("BossAttackFx")));
-            Assert.Equal(130, Stats.lifePlayer);
-        }
-        else
-        {
-            Assert.Equal(1, Count("Explosion(Clone)"));
-            Assert.Equal(110, Stats.lifePlayer);
-        }
+        Wait(11.5f);
+        Assert.InRange(Position("Player").z - Position("RedOrcBoss").z, 1.4f, 1.5f);
+        Assert.Equal(3, Param("RedOrcBoss", "TiposDeAtaque"));
+        Assert.Equal(1, Count("Explosion(Clone)"));
+        Assert.Equal(0, Host.Emitted(Get<ParticleSystem>("BossAttackFx")));
+        Assert.Equal(110, Stats.lifePlayer);
+        Wait(7);
+        Assert.Equal(1, Param("RedOrcBoss", "TiposDeAtaque"));
+        Assert.Equal(1, Host.Emitted(Get<ParticleSystem>("BossAttackFx")));
+        Assert.Equal(90, Stats.lifePlayer);
     }
 
     [Fact]

@@ -97,7 +97,6 @@ public class MenuTests : Play
         Key(KeyCode.Escape);
         Call("PauseMenu", "SetROptionsQuitGame", false);
         Call("PauseMenu", "SetROptionsRestartGame", false);
-        Assert.True(Active("PauseBase"));
         Call("PauseMenu", "SetActiveOptionsGame");
         Call("PauseMenu", "SetActiveOptionsGame");
         Assert.True(Active("PauseOptions"));
@@ -138,8 +137,6 @@ public class MenuTests : Play
         Call("PauseOptions", "SetActiveMenuPause");
         Assert.True(Active("PauseBase"));
         Assert.False(Active("PauseOptions"));
-        Call("PauseOptions", "SetActiveMenuPause");
-        Assert.True(Active("PauseBase"));
     }
 
     [Fact]

@@ -29,25 +29,24 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J22_The_camera_zone_turns_CamB_on_inside_and_decides_which_camera_swaps()
+    public void J22_The_camera_zone_turns_CamB_on_inside_and_CamA_comes_back_when_left_during_the_boss_camera()
     {
         var zone = Get<DymCameras>("CameraZone");
-        zone.setCameraGame(0, true);
-        Assert.True(Active("BossCam"));
-        Assert.False(Active("CamA"));
-        zone.setCameraGame(0, false);
-        Assert.True(Active("CamA"));
-
         Put("Player", 0, 16);
         Wait(0.1f);
         Assert.True(Active("CamB") && zone.CanTrigger);
-        zone.setCameraGame(0, true);
+        Put("Player", 0, 20);
+        Wait(0.1f);
+        Assert.True(Active("BossCam"));
         Assert.False(Active("CamB") || Active("CamA"));
-        zone.setCameraGame(0, false);
-        Assert.True(Active("CamB"));
         Put("Player", 0, 10);
         Wait(0.1f);
         Assert.False(Active("CamB") || zone.CanTrigger);
+        Assert.True(Active("BossCam"));
+        Wait(5);
+        Assert.False(Active("BossCam"));
+        Assert.True(Active("CamA"));
+        Assert.False(Active("CamB"));
     }
 
     [Fact]
@@ -83,7 +82,7 @@ public class WorldTests : Play
         Fire();
         Assert.Null(Find("Drop"));
         Assert.Equal(1, Count("DropPotion(Clone)") + Count("DropCure(Clone)"));
-        Assert.Equal(1, Count("DropSound(Clone)"));
+        Assert.Equal(new[] { "DropSoundClip" }, Host.Played(Get<AudioSource>("DropSound(Clone)")));
         Wait(9);
         Assert.Equal(0, Count("DropSound(Clone)"));
     }
@@ -104,11 +103,12 @@ public class WorldTests : Play
         Put("Player", -5, -5);
         Wait(0.1f);
         Assert.Equal(true, Param("Door", "Open"));
-        Assert.Equal(1, Count("DoorSound(Clone)"));
+        Assert.Equal(new[] { "DoorSoundClip" }, Host.Played(Get<AudioSource>("DoorSound(Clone)")));
         Put("Player", 0, 0);
         Wait(0.1f);
         Assert.Equal(false, Param("Door", "Open"));
         Assert.Equal(2, Count("DoorSound(Clone)"));
+        Assert.All(Host.Objects, g => Assert.True(g.name != "DoorSound(Clone)" || Host.Played(g.GetComponent<AudioSource>()).Count == 1));
     }
 
     [Fact]

@@ -112,6 +112,7 @@ public class MyEnemyControlle : MonoBehaviour
         switch (states)
         {
             case enemyState.FOLLOW:
+                destiny = _gamemanager.player.position;
                 agent.destination = destiny;
                 // This runs every frame while in range, so WAITATTACK can be started many times;
                 // each copy waits 5 seconds before rechecking distance.
@@ -142,8 +143,11 @@ public class MyEnemyControlle : MonoBehaviour
         }
 
         // Must come before starting the new state coroutine, otherwise the old state's timer would
-        // still switch states later.
+        // still switch states later. The stopped ATTACK and DanoAttack can no longer clear their
+        // flags, so they are cleared here.
         StopAllCoroutines();
+        isAttack = false;
+        ativado = false;
         states = newstate;
 
         switch (states)
@@ -165,7 +169,9 @@ public class MyEnemyControlle : MonoBehaviour
 
             case enemyState.PATROL:
                 agent.stoppingDistance = 0;
-                // Reuses the last stored destiny, so patrol walks to wherever destiny was left.
+                // Walks to a random waypoint of the shared list.
+                idpoint = Random.Range(0, _gamemanager.slimeWayPoint.Length);
+                destiny = _gamemanager.slimeWayPoint[idpoint].position;
                 agent.destination = destiny;
 
                 StartCoroutine("PATROL");
@@ -201,7 +207,7 @@ public class MyEnemyControlle : MonoBehaviour
     {
         Debug.Log("ESTOU PATROL");
         // Waits until the agent has no distance left to travel before rolling the next state.
-        yield return new WaitUntil(() => agent.remainingDistance <=0);      
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <=0);      
         // Rolls 0 to 99; 70 or less (71 in 100) keeps patrolling, otherwise goes idle.
         StayStill(70, enemyState.PATROL, enemyState.IDLE);
     }
@@ -321,10 +327,10 @@ public class MyEnemyControlle : MonoBehaviour
         if (other.gameObject.tag == "Player")
         {
             // Only idle or patrolling enemies react to entering the zone; alert, follow and fury
-            // ignore it.
+            // only see the player again.
+            isVisiblePlayer = true;
             if ((states == enemyState.IDLE) || (states == enemyState.PATROL))
             {
-                isVisiblePlayer = true;
                 ChangeState(enemyState.ALERT);
             }
         }

@@ -136,17 +136,16 @@ public class Myplayercontrolle : MonoBehaviour
             iswalk = false;
         }
 
-        // Gravity is added after the facing check so falling alone never counts as walking or
-        // rotates the player.
-        direction += gravidade;
+        // Gravity is added after the facing check, and not kept in direction, so falling alone
+        // never counts as walking or rotates the player.
         // The whole vector, gravity included, is scaled by movimentspeed, so falling speed also
         // grows with movimentspeed.
-        controller.Move(direction * movimentspeed * Time.deltaTime);
+        controller.Move((direction + gravidade) * movimentspeed * Time.deltaTime);
     }
 
     /// <summary>
-    /// Gravity accumulates every frame while airborne and is never reset on landing; after 1 second
-    /// in the air it holds roughly (0, -9.81, 0).
+    /// Gravity accumulates every frame while airborne and is reset on landing; after 1 second in
+    /// the air it holds roughly (0, -9.81, 0).
     /// </summary>
     private void gravity()
     {
@@ -155,6 +154,10 @@ public class Myplayercontrolle : MonoBehaviour
         if (!controller.isGrounded)
         {
             gravidade += Physics.gravity * Time.deltaTime;
+        }
+        else
+        {
+            gravidade = new Vector3(0, 0, 0);
         }
     }
 
@@ -170,8 +173,7 @@ public class Myplayercontrolle : MonoBehaviour
         // Zeroing direction stops any walk carried over from the last frame, since inputs no
         // longer overwrite it while isEquipPlayer is true.
         direction = new Vector3(0, 0, 0).normalized;
-        direction += gravidade;
-        controller.Move(direction * movimentspeed * Time.deltaTime);
+        controller.Move((direction + gravidade) * movimentspeed * Time.deltaTime);
         isEquipPlayer = true;
 
         switch (state)
@@ -497,8 +499,7 @@ public class Myplayercontrolle : MonoBehaviour
             {
                 //Movimento trava depois de morrer!!
                 direction = new Vector3(0, 0, 0).normalized;
-                direction += gravidade;
-                controller.Move(direction * movimentspeed * Time.deltaTime);
+                controller.Move((direction + gravidade) * movimentspeed * Time.deltaTime);
                 //--------------
                 ///parte de audio do player morrendo!!
                 soundGame.GetComponent<audiocontrolle>().ToqueSFX(audioDeadPlayer);
@@ -541,12 +542,11 @@ public class Myplayercontrolle : MonoBehaviour
     }
 
     /// <summary>
-    /// Pickups share one load budget: the check only needs the current count below the remaining
-    /// load, so a large valor can push maximumPlayerLoad negative.
+    /// Pickups share one load budget: a pickup is taken only when valor fits in the remaining load.
     /// </summary>
     public void SetPointHealthPlayed(int valor)
     {
-        if (controllePlayer.amountHealthPotions < controllePlayer.maximumPlayerLoad)
+        if (valor <= controllePlayer.maximumPlayerLoad)
         {
             controllePlayer.amountHealthPotions += valor;
             controllePlayer.maximumPlayerLoad -= valor;
@@ -556,7 +556,7 @@ public class Myplayercontrolle : MonoBehaviour
 
     public void SetPointEnergyPlayed(int valor)
     {
-        if (controllePlayer.amountEnergyPotions < controllePlayer.maximumPlayerLoad)
+        if (valor <= controllePlayer.maximumPlayerLoad)
         {
             controllePlayer.amountEnergyPotions += valor;
             controllePlayer.maximumPlayerLoad -= valor;
@@ -566,7 +566,7 @@ public class Myplayercontrolle : MonoBehaviour
 
     public void SetPointArrowPlayed(int valor)
     {
-        if (controllePlayer.numberArrows < controllePlayer.maximumPlayerLoad)
+        if (valor <= controllePlayer.maximumPlayerLoad)
         {
             controllePlayer.numberArrows += valor;
             controllePlayer.maximumPlayerLoad -= valor;
@@ -575,7 +575,7 @@ public class Myplayercontrolle : MonoBehaviour
 
     public void SetPointTorchesPlayed(int valor)
     {
-        if (controllePlayer.numberTorches < controllePlayer.maximumPlayerLoad)
+        if (valor <= controllePlayer.maximumPlayerLoad)
         {
             controllePlayer.numberTorches += valor;
             controllePlayer.maximumPlayerLoad -= valor;

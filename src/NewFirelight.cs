@@ -32,6 +32,8 @@ public class NewFirelight : MonoBehaviour
     public void ActiveFire(float timer)
     {
         timeLife = timer;
+        // A lifetime still running is replaced by the new one.
+        DesactiveFire();
         // Started by name so it can be stopped by StopAllCoroutines in DesactiveFire.
         StartCoroutine("Died", timeLife);
 

@@ -88,7 +88,7 @@ public class OrcNormalAI : MonoBehaviour
         Debug.Log("ESTOU PATROL");
         // Resumes once the agent reports no distance left; then 20 percent chance to patrol again,
         // else idle.
-        yield return new WaitUntil(() => agent.remainingDistance <= 0);
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <= 0);
         StayStill(20, enemyState.PATROL, enemyState.IDLE);
     }
     IEnumerator EXPLORE()
@@ -96,7 +96,7 @@ public class OrcNormalAI : MonoBehaviour
         Debug.Log("ESTOU EXPLORE");
         // Walks to where the player was last seen leaving the trigger, looks around for
         // orcWaitTime, then usually patrols (90 percent).
-        yield return new WaitUntil(() => agent.remainingDistance <= 0);
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <= 0);
         isWhat = true;
         yield return new WaitForSeconds(_gamemanager.orcWaitTime);
         isWhat = false;
@@ -152,6 +152,7 @@ public class OrcNormalAI : MonoBehaviour
         tipodeataque = estado;
         Debug.Log("ESTOU ESPERANDO PARA ATTACK");
         yield return new WaitForSeconds(5);
+        isAttack = false;
 
         // After the 5 second wind-up the attack only starts if the player is still within stopping
         // distance; otherwise nothing changes until Update starts another wait.
@@ -244,9 +245,8 @@ public class OrcNormalAI : MonoBehaviour
     }
     public void StateManager()
     {
-        // No state equals both values, so this condition is always true and isAttack is cleared
-        // every frame before the switch below reads it.
-        if (state != enemyState.FURY || state != enemyState.FOLLOW)
+        // Clears an attack wind-up flag left over in a state that does not chase.
+        if (state != enemyState.FURY && state != enemyState.FOLLOW)
         {
             if(isAttack)
             {
@@ -357,6 +357,8 @@ public class OrcNormalAI : MonoBehaviour
     
         StopAllCoroutines();
         state = newstate;
+        // A stopped wind-up can no longer clear its flag.
+        isAttack = false;
 
         switch (state)
         {
@@ -390,7 +392,7 @@ public class OrcNormalAI : MonoBehaviour
                 idwaypoints = Random.Range(0, _gamemanager.slimeWayPoint.Length);
                 destinations = _gamemanager.slimeWayPoint[idwaypoints].position;
 
-                if (idwaypoints != Pontoatual)
+                if (idwaypoints != Pontoatual || _gamemanager.slimeWayPoint.Length <= 1)
                 {
                     Pontoatual = idwaypoints;
                     agent.stoppingDistance = _gamemanager.distanceToNormalOrc;
@@ -400,7 +402,7 @@ public class OrcNormalAI : MonoBehaviour
                 else
                 {
                     // Rolling the current waypoint again recurses until a different index comes
-                    // up; with a single waypoint after the first pick this never ends.
+                    // up; a single waypoint is taken again above instead.
                     ChangeState(enemyState.PATROL);
                 }
                 break;

@@ -90,13 +90,13 @@ public class OrcRedBossAI : MonoBehaviour
     IEnumerator Patrel()
     {
         Debug.Log("ESTOU PATROL");
-        yield return new WaitUntil(() => agent.remainingDistance <= 0);
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <= 0);
         StayStill(20, enemyState.PATROL, enemyState.IDLE);
     }
     IEnumerator EXPLORE()
     {
         Debug.Log("ESTOU EXPLORE");
-        yield return new WaitUntil(() => agent.remainingDistance <= 0);
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <= 0);
         isWhat = true;
         yield return new WaitForSeconds(_gamemanager.bossWaitTime);
         isWhat = false;
@@ -145,6 +145,7 @@ public class OrcRedBossAI : MonoBehaviour
         tipodeataque = estado;
         Debug.Log("ESTOU ESPERANDO PARA ATTACK");
         yield return new WaitForSeconds(5);
+        isAttack = false;
 
         if (agent.remainingDistance <= agent.stoppingDistance)
         {
@@ -259,8 +260,8 @@ public class OrcRedBossAI : MonoBehaviour
     }
     public void StateManager(bool stopMoviment)
     {
-        // Always true, as in the regular orc, so isAttack is cleared every frame.
-        if (state != enemyState.FURY || state != enemyState.FOLLOW)
+        // As in the regular orc, a flag left over in a state that does not chase is cleared.
+        if (state != enemyState.FURY && state != enemyState.FOLLOW)
         {
             if (isAttack)
             {
@@ -347,6 +348,8 @@ public class OrcRedBossAI : MonoBehaviour
         state = newstate;
         // Cleared first so only the ALERT case leaves it set on entry.
         isAlert = false;
+        // A stopped wind-up or tree attack can no longer clear its flag.
+        isAttack = false;
 
         switch (state)
         {
@@ -380,7 +383,7 @@ public class OrcRedBossAI : MonoBehaviour
                 idwaypoints = Random.Range(0, _gamemanager.slimeWayPoint.Length);
                 destinations = _gamemanager.slimeWayPoint[idwaypoints].position;
 
-                if (idwaypoints != Pontoatual)
+                if (idwaypoints != Pontoatual || _gamemanager.slimeWayPoint.Length <= 1)
                 {
                     Pontoatual = idwaypoints;
                     agent.stoppingDistance = _gamemanager.distanceToNormalBoss;
@@ -442,8 +445,8 @@ public class OrcRedBossAI : MonoBehaviour
     }
     #region PersonalBossFunctions
     /// <summary>
-    /// Skipped while isAttack is set, but StateManager clears that flag every frame, so the guard
-    /// holds only until the next Update.
+    /// Skipped while isAttack is set; outside FOLLOW and FURY StateManager clears that flag on the
+    /// next Update, so there the guard holds only until then.
     /// </summary>
     public void TreeAttack()
     {

@@ -111,9 +111,9 @@ public class SlimeAI : MonoBehaviour
     IEnumerator Patrel()
     {
         Debug.Log("ESTOU PATROL");
-        // remainingDistance may read 0 before the path has finished computing, so this wait can
-        // end on the first frame.
-        yield return new WaitUntil(() => agent.remainingDistance <= 0);        
+        // remainingDistance may read 0 before the path has finished computing, so the wait also
+        // needs the path planned.
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <= 0);        
         // 20% chance to pick another waypoint and 80% to go idle. RAND returns 0-99 and the check
         // is <=, so the real odds are 21 in 100.
         StayStill(20,enemyState.PATROL,enemyState.IDLE);
@@ -122,7 +122,7 @@ public class SlimeAI : MonoBehaviour
     IEnumerator EXPLORE()
     {
         Debug.Log("ESTOU EXPLORE");
-        yield return new WaitUntil(() => agent.remainingDistance <= 0);
+        yield return new WaitUntil(() => !agent.pathPending && agent.remainingDistance <= 0);
         isWhat = true;
         yield return new WaitForSeconds(_gamemanager.SlimeWaitTime);
         isWhat = false;
@@ -187,8 +187,9 @@ public class SlimeAI : MonoBehaviour
         tipodeataque = estado;
         Debug.Log("ESTOU ESPERANDO PARA ATTACK");
         yield return new WaitForSeconds(5f);
+        isAttack = false;
         // Strikes only if the slime is still within stopping distance after the wind-up. Otherwise
-        // isAttack is left set and the coroutine ends.
+        // the coroutine ends and the next stop in range winds up again.
         if (agent.remainingDistance <= agent.stoppingDistance)
         {
             ChangeState(enemyState.WHAT);
@@ -339,6 +340,8 @@ public class SlimeAI : MonoBehaviour
         StopAllCoroutines();
         state = newstate;
         isAlert = false;
+        // A stopped wind-up can no longer clear its flag.
+        isAttack = false;
 
         switch (state)
         {

@@ -117,9 +117,9 @@ public class SystemControlleArms : MonoBehaviour
 
 	/// <summary>
 	/// Slots 1 to 4 need the matching flag on SystemControllePlayer. When it is off, the slot moves
-	/// one further in the scroll direction (State true is up) and is retried, and fov follows.
-	/// Example: bow off and axe on, scrolling up from 0 lands on 2 (AXE). Scrolling down past a
-	/// missing slot 1 lands on 0.
+	/// one further in the scroll direction (State true is up) and is retried, and fov follows; up
+	/// at fovMax it turns back down. Example: bow off and axe on, scrolling up from 0 lands on 2
+	/// (AXE). Scrolling down past a missing slot 1 lands on 0.
 	/// </summary>
 	void setVeluosWeapons(int valor, bool State)
 	{
@@ -138,7 +138,7 @@ public class SystemControlleArms : MonoBehaviour
                 }
                 else
                 {
-                    if (State)
+                    if (State && valor < fovMax)
                     {
                         valor += 1;
                         fov = valor;
@@ -161,7 +161,7 @@ public class SystemControlleArms : MonoBehaviour
                 }
                 else
                 {
-                    if (State)
+                    if (State && valor < fovMax)
                     {
                         valor += 1;
                         fov = valor;
@@ -184,7 +184,7 @@ public class SystemControlleArms : MonoBehaviour
                 }
                 else
                 {
-                    if (State)
+                    if (State && valor < fovMax)
                     {
                         valor += 1;
                         fov = valor;
@@ -207,7 +207,7 @@ public class SystemControlleArms : MonoBehaviour
                 }
                 else
                 {
-                    if (State)
+                    if (State && valor < fovMax)
                     {
                         valor += 1;
                         fov = valor;

@@ -79,7 +79,7 @@ public class WeaponNivelControlle : MonoBehaviour
 
                 // The cap is checked before adding valor, so a valor above 1 can push the level
                 // past 6.
-                if (controllePlayer.swordNivel < nivelMaxPoint)
+                if (controllePlayer.swordNivel < nivelMaxPoint && controllePlayer.skinPoints > 0)
                 {
                     controllePlayer.swordNivel += valor;
 
@@ -102,7 +102,7 @@ public class WeaponNivelControlle : MonoBehaviour
 
             case StateInventarioIcons.BOW:
 
-                if (controllePlayer.arrowNivel < nivelMaxPoint)
+                if (controllePlayer.arrowNivel < nivelMaxPoint && controllePlayer.skinPoints > 0)
                 {
                     controllePlayer.arrowNivel += valor;
 
@@ -125,7 +125,7 @@ public class WeaponNivelControlle : MonoBehaviour
 
             case StateInventarioIcons.AXE:
 
-                if (controllePlayer.axeNivel < nivelMaxPoint)
+                if (controllePlayer.axeNivel < nivelMaxPoint && controllePlayer.skinPoints > 0)
                 {
                     controllePlayer.axeNivel += valor;
 
@@ -149,7 +149,7 @@ public class WeaponNivelControlle : MonoBehaviour
 
             case StateInventarioIcons.PICKAXE:
 
-                if (controllePlayer.pickaxeNivel < nivelMaxPoint)
+                if (controllePlayer.pickaxeNivel < nivelMaxPoint && controllePlayer.skinPoints > 0)
                 {
                     controllePlayer.pickaxeNivel += valor;
 
@@ -172,7 +172,7 @@ public class WeaponNivelControlle : MonoBehaviour
 
             case StateInventarioIcons.TORCH:
 
-                if (controllePlayer.torchNivel < nivelMaxPoint)
+                if (controllePlayer.torchNivel < nivelMaxPoint && controllePlayer.skinPoints > 0)
                 {
                     controllePlayer.torchNivel += valor;
 

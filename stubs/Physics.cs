@@ -63,6 +63,7 @@ namespace UnityEngine.AI
             {
                 target = value;
                 hasPath = true;
+                pathPending = true;
             }
         }
 
@@ -70,10 +71,14 @@ namespace UnityEngine.AI
 
         public float remainingDistance => Left.magnitude;
 
+        /// <summary>True from a new destination until the frame's motion has planned the straight path.</summary>
+        public bool pathPending { get; private set; }
+
         public Vector3 desiredVelocity => remainingDistance > stoppingDistance ? Left.normalized * speed : Vector3.zero;
 
         internal void Step()
         {
+            pathPending = false;
             float left = remainingDistance;
             if (left <= stoppingDistance)
                 return;

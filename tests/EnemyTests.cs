@@ -23,6 +23,22 @@ public class EnemyTests : Play
     }
 
     [Fact]
+    public void J17_A_wind_up_cut_short_by_a_hit_or_by_the_player_stepping_away_is_wound_up_again()
+    {
+        Put("Player", 12, -2.5f);
+        Wait(7);
+        Call("Slime", "GetHit", 1);
+        Wait(6);
+        Assert.Equal(140, Stats.lifePlayer);
+        Wait(2);
+        Host.Axis("Vertical", -1);
+        Wait(5);
+        Host.Axis("Vertical", 0);
+        Wait(6);
+        Assert.Equal(130, Stats.lifePlayer);
+    }
+
+    [Fact]
     public void J17_A_calm_slime_idles_then_patrols_over_the_waypoints()
     {
         var seen = new HashSet<enemyState>();
@@ -78,6 +94,26 @@ public class EnemyTests : Play
         Wait(1);
         Assert.Equal(true, Param("Orc", "Swing Attack"));
         Assert.Equal(90, Stats.lifePlayer);
+    }
+
+    [Fact]
+    public void J18_J19_With_a_single_waypoint_the_orc_and_the_boss_patrol_to_it_again()
+    {
+        var waypoint = Find("Waypoint1").transform;
+        Get<GameManager>("GameManager").slimeWayPoint = new[] { waypoint };
+        var orc = Get<OrcNormalAI>("Orc");
+        var boss = Get<OrcRedBossAI>("RedOrcBoss");
+        orc.isStatePlay = boss.isStatePlay = true;
+        orc.state = boss.state = enemyState.PATROL;
+        for (int i = 0; i < 2; i++)
+        {
+            Call("Orc", "OrcControlMethod", false);
+            Call("RedOrcBoss", "BossControlMethod", false);
+        }
+        Assert.Equal(enemyState.PATROL, orc.state);
+        Assert.Equal(enemyState.PATROL, boss.state);
+        Assert.Equal(waypoint.position, Get<UnityEngine.AI.NavMeshAgent>("Orc").destination);
+        Assert.Equal(waypoint.position, Get<UnityEngine.AI.NavMeshAgent>("RedOrcBoss").destination);
     }
 
     [Fact]
@@ -153,10 +189,37 @@ public class EnemyTests : Play
         Put("Player", -12, -10);
         Wait(0.1f);
         Assert.Equal(enemyState.ALERT, Get<MyEnemyControlle>("Sentry").states);
-        Wait(10.5f);
+        Wait(6);
+        Assert.InRange(Position("Sentry").z, -10.01f, -9.99f);
+        Wait(5);
         Assert.Equal(true, Param("Sentry", "Attak01"));
         Assert.Equal(1, Count("DamageZone(Clone)"));
         Assert.Equal(Position("SentryDamagePoint"), Position("DamageZone(Clone)"));
+    }
+
+    [Fact]
+    public void J20_A_sentry_that_sees_the_player_come_back_keeps_following_and_attacks_again()
+    {
+        Put("Player", -12, -10);
+        Wait(10);
+        Put("Player", -12, -6);
+        Wait(1.5f);
+        Assert.Equal(1, Count("DamageZone(Clone)"));
+        Wait(9.5f);
+        Assert.Equal(enemyState.FOLLOW, Get<MyEnemyControlle>("Sentry").states);
+        Assert.Equal(2, Count("DamageZone(Clone)"));
+    }
+
+    [Fact]
+    public void J20_A_calm_sentry_patrols_to_a_waypoint()
+    {
+        var sentry = Get<MyEnemyControlle>("Sentry");
+        for (int i = 0; i < 2000 && sentry.states != enemyState.PATROL; i++)
+            Host.Frame();
+        var target = Get<UnityEngine.AI.NavMeshAgent>("Sentry").destination;
+        Assert.Contains(target, System.Array.ConvertAll(Get<GameManager>("GameManager").slimeWayPoint, w => w.position));
+        Wait(1);
+        Assert.NotEqual(-12f, Position("Sentry").x);
     }
 
     [Fact]

@@ -46,6 +46,9 @@ public class MenuTests : Play
         Assert.Equal(30, Stats.torchLifetime);
         Assert.Equal(0, Stats.skinPoints);
         Assert.Equal("0", Text("SkinText"));
+        Call("Inventory", "SetNivelWeopon", 1);
+        Assert.Equal("02", Text("WeaponLevelText"));
+        Assert.Equal(0, Stats.skinPoints);
 
         Call("Inventory", "SetCloseFunction");
         Assert.False(Active("Inventory"));

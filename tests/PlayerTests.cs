@@ -20,6 +20,12 @@ public class PlayerTests : Play
         Wait(1);
         Assert.Equal(0f, Position("Player").y);
         Assert.Equal(false, Param("Player", "Iswalk"));
+
+        Find("Player").transform.position = new Vector3(0, 2, 0);
+        Call("Player", "GetHit", 500);
+        Wait(0.1f);
+        Assert.InRange(Position("Player").y, 1.8f, 1.9f);
+        Assert.InRange(Find("Player").transform.forward.x, 0.99f, 1.01f);
     }
 
     [Fact]
@@ -41,6 +47,11 @@ public class PlayerTests : Play
         Stats.isBow = false;
         Stats.isAxe = false;
         var wheel = Get<SystemControlleArms>("WeaponWheel");
+        Call("WeaponWheel", "SetweaponsPlayer", 1);
+        Wheel(1);
+        Assert.Equal(StateIcons.SWORD, wheel.iconsControlle);
+        Assert.Equal(0, wheel.fov);
+        Call("WeaponWheel", "SetweaponsPlayer", 6);
         Wheel(1);
         Assert.Equal(StateIcons.PICKAXE, wheel.iconsControlle);
         Wheel(-1);
@@ -212,6 +223,10 @@ public class PlayerTests : Play
         Call("Player", "SetPointArrowPlayed", 5);
         Assert.Equal(8, Stats.numberArrows);
         Assert.Equal(93, Stats.maximumPlayerLoad);
+        Stats.amountHealthPotions = 95;
+        Call("Player", "SetPointHealthPlayed", 2);
+        Assert.Equal(97, Stats.amountHealthPotions);
+        Assert.Equal(91, Stats.maximumPlayerLoad);
     }
 
     [Fact]
@@ -224,6 +239,10 @@ public class PlayerTests : Play
         Assert.Null(Find("EnergyPotion"));
         Call("Player", "SetPointTorchesPlayed", 3);
         Assert.Equal(2, Stats.numberTorches);
+        Stats.numberArrows = 0;
+        Call("Player", "SetPointArrowPlayed", 2);
+        Assert.Equal(0, Stats.numberArrows);
+        Assert.Equal(1, Stats.maximumPlayerLoad);
     }
 
     [Fact]

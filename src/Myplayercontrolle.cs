@@ -40,6 +40,7 @@ public class Myplayercontrolle : MonoBehaviour
     private bool iswalk;
     private bool isattack;
     private bool isDrinkPotions;
+    private StateIcons iconsDrinkPotions;
     public bool isDead;
     public bool isEquipPlayer;
     [Header("Config Point Shot")]
@@ -201,6 +202,7 @@ public class Myplayercontrolle : MonoBehaviour
     public void DrinkPostionsfunction(playerState state, int tipo)
     {
         isDrinkPotions = true;
+        iconsDrinkPotions = systemArms.iconsControlle;
         switch (state)
         {
             case playerState.UNARMED:
@@ -378,9 +380,9 @@ public class Myplayercontrolle : MonoBehaviour
                 
                 break;
             // Potions can be drunk only while unarmed; the stock is spent later in DrinkPostions,
-            // called from the animation.
+            // called from the animation, and a second drink waits until this one ends.
             case StateIcons.HEALING:
-                if (playState != playerState.ARMED)
+                if (playState != playerState.ARMED && !isDrinkPotions)
                 {
                     if (controllePlayer.amountHealthPotions > 0)
                     {
@@ -391,7 +393,7 @@ public class Myplayercontrolle : MonoBehaviour
                 }
             break;
             case StateIcons.ENERGY:
-                if (playState != playerState.ARMED)
+                if (playState != playerState.ARMED && !isDrinkPotions)
                 {
                     if (controllePlayer.amountEnergyPotions > 0)
                     {
@@ -637,16 +639,16 @@ public class Myplayercontrolle : MonoBehaviour
     }
 
     /// <summary>
-    /// Animation event at the drink frame; it uses whichever potion icon is selected at that
-    /// moment.
+    /// Animation event at the drink frame; it uses the potion icon that was selected when the
+    /// drink began.
     /// </summary>
     public void DrinkPostions()
     {
-        if (systemArms.iconsControlle == StateIcons.HEALING)
+        if (iconsDrinkPotions == StateIcons.HEALING)
         {
             HealThPotions();
         }
-        if (systemArms.iconsControlle == StateIcons.ENERGY)
+        if (iconsDrinkPotions == StateIcons.ENERGY)
         {
             EnergyPotions();
         }

@@ -197,6 +197,27 @@ public class PlayerTests : Play
     }
 
     [Fact]
+    public void J7_A_drink_spends_one_potion_of_the_kind_it_began_with()
+    {
+        Call("Player", "GetHit", 100);
+        Wheel(1, 5);
+        Key(KeyCode.Tab, 0.02f);
+        Key(KeyCode.Tab);
+        Assert.Equal(87, Stats.lifePlayer);
+        Assert.Equal(0, Stats.amountHealthPotions);
+
+        Stats.amountHealthPotions = 1;
+        Stats.amountEnergyPotions = 0;
+        Key(KeyCode.Tab, 0.02f);
+        Wheel(1);
+        Wait(0.1f);
+        Assert.Equal(124, Stats.lifePlayer);
+        Assert.Equal(0, Stats.amountHealthPotions);
+        Assert.Equal(0, Stats.amountEnergyPotions);
+        Assert.Equal(102, Stats.maximumPlayerLoad);
+    }
+
+    [Fact]
     public void J7_An_energy_potion_is_capped_at_the_maximum()
     {
         Call("Player", "GetEnergyPlayer", 10);

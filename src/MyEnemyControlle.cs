@@ -291,10 +291,8 @@ public class MyEnemyControlle : MonoBehaviour
     // Random to changes loop IDLE AND PATROL 
     void StayStill(int condition, enemyState Original, enemyState NewState)
     {
-        // Random.Range with int bounds excludes the maximum, so x is 0 to 99.
-        int x = RAND();
-
-        if( x <= condition)
+        // Random.Range with int bounds excludes the maximum, so RAND gives 0 to 99.
+        if(RAND() <= condition)
         {
             ChangeState(Original);
 

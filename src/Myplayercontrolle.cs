@@ -632,8 +632,7 @@ public class Myplayercontrolle : MonoBehaviour
         // A fired arrow gives back one load slot; it flies at 10 units per second along the
         // bridge's forward and is destroyed after 3 seconds.
         controllePlayer.maximumPlayerLoad++;
-        GameObject arrow;
-        arrow = Instantiate(controllePlayer.arrowsObjects, arrowShotBridge.position, arrowShotBridge.rotation);
+        GameObject arrow = Instantiate(controllePlayer.arrowsObjects, arrowShotBridge.position, arrowShotBridge.rotation);
         arrow.GetComponent<Rigidbody>().velocity = arrow.transform.forward * 10;
         Destroy(arrow, 3f);
     }

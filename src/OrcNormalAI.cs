@@ -458,8 +458,7 @@ public class OrcNormalAI : MonoBehaviour
     }
     void LookAT()
     {
-        Quaternion rotation;
-        rotation = Quaternion.LookRotation((_gamemanager.player.position - transform.position).normalized);
+        Quaternion rotation = Quaternion.LookRotation((_gamemanager.player.position - transform.position).normalized);
         // Slerp by speed times deltaTime turns a fraction of the way each frame, so the orc eases
         // toward the player rather than snapping.
         transform.rotation = Quaternion.Slerp(transform.rotation, rotation, _gamemanager.orcLookAtSpeed * Time.deltaTime);

@@ -476,8 +476,7 @@ public class OrcRedBossAI : MonoBehaviour
     #endregion
     void LookAT()
     {
-        Quaternion rotation;
-        rotation = Quaternion.LookRotation((_gamemanager.player.position - transform.position).normalized);
+        Quaternion rotation = Quaternion.LookRotation((_gamemanager.player.position - transform.position).normalized);
         transform.rotation = Quaternion.Slerp(transform.rotation, rotation, _gamemanager.bossLookAtSpeed * Time.deltaTime);
     }
     void OnTriggerEnter(Collider other)

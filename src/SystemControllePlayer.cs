@@ -149,9 +149,7 @@ public class SystemControllePlayer : MonoBehaviour
 
             maxLife = maxLife + (OriginalBasicPlayerBase / 2);
             maxEnergy = maxEnergy + (OriginalBasicPlayerBase / 4);
-            int newExpMax;
-            newExpMax = OriginalBasicExperience * PlayerLevel;
-            maxLevelExperience = newExpMax;
+            maxLevelExperience = OriginalBasicExperience * PlayerLevel;
             lifePlayer = maxLife;
             energyPlayer = maxEnergy;
 
@@ -177,8 +175,7 @@ public class SystemControllePlayer : MonoBehaviour
         {
             if(PlayerLevel < maxLevelPlayer)
             {
-                int newExp;
-                newExp = experience - maxLevelExperience;
+                int newExp = experience - maxLevelExperience;
                 experience = 0;
 
                 NewLevelPlayer(newExp);

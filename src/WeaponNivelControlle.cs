@@ -62,9 +62,8 @@ public class WeaponNivelControlle : MonoBehaviour
 
         nivelPoint = valorNormal;
 
-        int xx = ValorMax;
         // The leading "0" is literal text, so two-digit values show as "010".
-        nivelMaxDisplay.text = "/ 0" + xx;
+        nivelMaxDisplay.text = "/ 0" + ValorMax;
         nivelDisplay.text = "0"+ nivelPoint;
 
 
@@ -216,58 +215,47 @@ public class WeaponNivelControlle : MonoBehaviour
         switch (valor)
         {
             case 0:
-                string xs = "Long Sword";
-
-
                 SetMaxNivelWeopon(nivelMaxPoint, controllePlayer.swordNivel);
                 SetPointDamega(controllePlayer.swordDamage);
                 setControlleEQ(valor);
-                SetPointNome(xs);
+                SetPointNome("Long Sword");
 
                 this.elementIcons = StateInventarioIcons.SWORD;
                 break;
 
             case 1:
-                string xb = "Long Bow";
-
                 SetMaxNivelWeopon(nivelMaxPoint, controllePlayer.arrowNivel);
                 SetPointDamega(controllePlayer.arrowDamage);
                 setControlleEQ(valor);
-                SetPointNome(xb);
+                SetPointNome("Long Bow");
 
                 this.elementIcons = StateInventarioIcons.BOW;
                 break;
 
             case 2:
-                string xaxe = "Attack Axe";
-
                 SetMaxNivelWeopon(nivelMaxPoint, controllePlayer.axeNivel);
                 SetPointDamega(controllePlayer.axeDamage);
                 setControlleEQ(valor);
-                SetPointNome(xaxe);
+                SetPointNome("Attack Axe");
 
                 this.elementIcons = StateInventarioIcons.AXE;
                 break;
 
             case 3:
-                string xpicka = "Pickaxe";
-
                 SetMaxNivelWeopon(nivelMaxPoint, controllePlayer.pickaxeNivel);
                 SetPointDamega(controllePlayer.pickaxeDamage);
                 setControlleEQ(valor);
-                SetPointNome(xpicka);
+                SetPointNome("Pickaxe");
                 
 
                 this.elementIcons = StateInventarioIcons.PICKAXE;
                 break;
 
             case 4:
-                string xt = "Torch";
-
                 SetMaxNivelWeopon(nivelMaxPoint, controllePlayer.torchNivel);
                 SetPointDamega(controllePlayer.torchDamaga);
                 setControlleEQ(valor);
-                SetPointNome(xt);
+                SetPointNome("Torch");
 
                 this.elementIcons = StateInventarioIcons.TORCH;
                 break;

@@ -65,7 +65,7 @@ namespace UnityEngine
         internal static void Frame()
         {
             frame++;
-            Time.deltaTime = 0.02f * Time.timeScale;
+            Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
             time += Time.deltaTime;
             Input.NextFrame();
             StartAll();

@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>Runs frames for that much time at 0.02 s a frame, until Application.Quit.</summary>
         public static void Wait(float seconds)
         {
-            for (int i = (int)Math.Round(seconds / 0.02f); i > 0 && !Engine.quit; i--)
+            for (int i = (int)Math.Round(seconds / Time.fixedDeltaTime); i > 0 && !Engine.quit; i--)
                 Engine.Frame();
         }
 

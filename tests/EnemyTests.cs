@@ -7,7 +7,7 @@ public class EnemyTests : Play
     SlimeAI Slime => Get<SlimeAI>("Slime");
 
     [Fact]
-    public void J17_A_slime_that_sees_the_player_chases_winds_up_and_hurts_it()
+    public void A_slime_that_sees_the_player_chases_winds_up_and_hurts_it()
     {
         Put("Player", 12, -2.5f);
         Wait(0.1f);
@@ -23,7 +23,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J17_A_wind_up_cut_short_by_a_hit_or_by_the_player_stepping_away_is_wound_up_again()
+    public void A_wind_up_cut_short_by_a_hit_or_by_the_player_stepping_away_is_wound_up_again()
     {
         Put("Player", 12, -2.5f);
         Wait(7);
@@ -39,7 +39,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J17_A_calm_slime_idles_then_patrols_over_the_waypoints()
+    public void A_calm_slime_idles_then_patrols_over_the_waypoints()
     {
         var seen = new HashSet<enemyState>();
         for (int i = 0; i < 1000 && !seen.Contains(enemyState.PATROL); i++)
@@ -56,7 +56,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J17_A_slime_explores_where_the_player_left_is_furious_when_hit_and_dies_once()
+    public void A_slime_explores_where_the_player_left_is_furious_when_hit_and_dies_once()
     {
         Put("Player", 12, -2.5f);
         Wait(0.1f);
@@ -79,7 +79,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J18_A_furious_orc_chases_and_hits_with_its_normal_then_its_swing_attack()
+    public void A_furious_orc_chases_and_hits_with_its_normal_then_its_swing_attack()
     {
         Call("Orc", "OrcControlMethod", true);
         Assert.Equal(enemyState.FURY, Get<OrcNormalAI>("Orc").state);
@@ -97,7 +97,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J18_J19_With_a_single_waypoint_the_orc_and_the_boss_patrol_to_it_again()
+    public void With_a_single_waypoint_the_orc_and_the_boss_patrol_to_it_again()
     {
         var waypoint = Find("Waypoint1").transform;
         Get<GameManager>("GameManager").slimeWayPoint = new[] { waypoint };
@@ -117,7 +117,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J19_The_boss_chases_to_its_stopping_distance_and_strikes_with_attack_type_three_then_one()
+    public void The_boss_chases_to_its_stopping_distance_and_strikes_with_attack_type_three_then_one()
     {
         Put("Player", 0, -15);
         Host.Axis("Vertical", -1);
@@ -137,7 +137,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J19_Every_third_hit_is_heavy_and_each_flashes_the_body()
+    public void Every_third_hit_is_heavy_and_each_flashes_the_body()
     {
         var body = Get<Renderer>("BossBody").material;
         Call("RedOrcBoss", "GetHit", 1);
@@ -155,7 +155,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J19_The_boss_walking_into_a_tree_attacks_it_and_leaves_a_dead_tree()
+    public void The_boss_walking_into_a_tree_attacks_it_and_leaves_a_dead_tree()
     {
         Put("Player", 0, -12);
         Call("RedOrcBoss", "BossControlMethod", true);
@@ -166,7 +166,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J18_J19_The_orc_and_the_boss_read_their_own_settings()
+    public void The_orc_and_the_boss_read_their_own_settings()
     {
         var settings = Get<GameManager>("GameManager");
         settings.bossWaitAlert = 1;
@@ -184,7 +184,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J20_The_sentry_alerts_then_attacks_spawning_its_damage_zone()
+    public void The_sentry_alerts_then_attacks_spawning_its_damage_zone()
     {
         Put("Player", -12, -10);
         Wait(0.1f);
@@ -198,7 +198,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J20_A_sentry_that_sees_the_player_come_back_keeps_following_and_attacks_again()
+    public void A_sentry_that_sees_the_player_come_back_keeps_following_and_attacks_again()
     {
         Put("Player", -12, -10);
         Wait(10);
@@ -211,7 +211,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J20_A_calm_sentry_patrols_to_a_waypoint()
+    public void A_calm_sentry_patrols_to_a_waypoint()
     {
         var sentry = Get<MyEnemyControlle>("Sentry");
         for (int i = 0; i < 2000 && sentry.states != enemyState.PATROL; i++)
@@ -223,7 +223,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J20_The_player_kills_the_sentry_and_later_hits_do_not_delay_its_removal()
+    public void The_player_kills_the_sentry_and_later_hits_do_not_delay_its_removal()
     {
         Put("Player", -12, -13.5f);
         Key(KeyCode.Tab);

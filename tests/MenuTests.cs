@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void J12_I_toggles_the_inventory_and_Escape_the_pause_each_ignored_while_the_other_is_open()
+    public void I_toggles_the_inventory_and_Escape_the_pause_each_ignored_while_the_other_is_open()
     {
         Key(KeyCode.I);
         Assert.True(Active("Inventory"));
@@ -26,7 +26,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J13_The_upgrade_screen_shows_a_weapon_and_upgrades_it_with_a_skin_point()
+    public void The_upgrade_screen_shows_a_weapon_and_upgrades_it_with_a_skin_point()
     {
         Key(KeyCode.I);
         Assert.Equal("Long Sword", Text("WeaponNameText"));
@@ -55,7 +55,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J13_A_weapon_at_level_six_is_not_upgraded()
+    public void A_weapon_at_level_six_is_not_upgraded()
     {
         Stats.swordNivel = 6;
         Key(KeyCode.I);
@@ -67,7 +67,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J14_The_pause_menu_resumes_restarts_and_quits_to_the_main_menu()
+    public void The_pause_menu_resumes_restarts_and_quits_to_the_main_menu()
     {
         Key(KeyCode.Escape);
         Call("PauseMenu", "SetActiveGame");
@@ -95,7 +95,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J14_Pause_buttons_whose_panel_is_not_open_do_nothing()
+    public void Pause_buttons_whose_panel_is_not_open_do_nothing()
     {
         Key(KeyCode.Escape);
         Call("PauseMenu", "SetROptionsQuitGame", false);
@@ -114,7 +114,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J15_Options_list_the_resolutions_and_take_every_value()
+    public void Options_list_the_resolutions_and_take_every_value()
     {
         Key(KeyCode.Escape);
         Call("PauseMenu", "SetActiveOptionsGame");
@@ -143,7 +143,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J16_The_clock_advances_and_the_volumes_fade_in_at_dusk()
+    public void The_clock_advances_and_the_volumes_fade_in_at_dusk()
     {
         Assert.Equal("08:00", Text("ClockText"));
         Wait(1);
@@ -171,7 +171,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J16_The_start_hour_sets_the_weights_and_indicator_by_night_and_by_day()
+    public void The_start_hour_sets_the_weights_and_indicator_by_night_and_by_day()
     {
         var day = Get<DayNightScript>("DayNight");
         float Night() => day.ppv.weight;
@@ -198,7 +198,7 @@ public class MainMenuTests : Play
     public MainMenuTests() : base(0) { }
 
     [Fact]
-    public void J14_The_main_menu_swaps_panels_plays_and_quits()
+    public void The_main_menu_swaps_panels_plays_and_quits()
     {
         Call("MainMenu", "SetActiveOptionsGame");
         Assert.True(Active("MenuOptions"));
@@ -218,7 +218,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J14_Quit_from_the_main_menu_ends_the_program()
+    public void Quit_from_the_main_menu_ends_the_program()
     {
         Call("MainMenu", "SetQuitGame");
         Call("MainMenu", "SetROptionsQuitGame", true);

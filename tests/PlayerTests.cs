@@ -4,7 +4,7 @@ using Xunit;
 public class PlayerTests : Play
 {
     [Fact]
-    public void J1_Walk_moves_and_turns_the_player_and_gravity_pulls_it_down()
+    public void Walk_moves_and_turns_the_player_and_gravity_pulls_it_down()
     {
         Host.Axis("Horizontal", 1);
         Wait(1);
@@ -29,7 +29,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J2_The_wheel_picks_the_next_item_and_shows_its_icon_and_models()
+    public void The_wheel_picks_the_next_item_and_shows_its_icon_and_models()
     {
         Wheel(1);
         Wait(0.02f);
@@ -42,7 +42,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J2_The_wheel_skips_items_not_owned_and_holds_at_both_ends()
+    public void The_wheel_skips_items_not_owned_and_holds_at_both_ends()
     {
         Stats.isBow = false;
         Stats.isAxe = false;
@@ -64,7 +64,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J3_Tab_draws_and_puts_away_the_sword_locking_input_while_the_clip_plays()
+    public void Tab_draws_and_puts_away_the_sword_locking_input_while_the_clip_plays()
     {
         Host.Axis("Vertical", 1);
         Host.Press(KeyCode.Tab);
@@ -92,7 +92,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J3_Bow_axe_and_pickaxe_each_show_their_own_held_model()
+    public void Bow_axe_and_pickaxe_each_show_their_own_held_model()
     {
         string[] models = { "HeldBowModel", "HeldAxeModel", "HeldPickaxeModel" };
         int[] types = { 2, 3, 4 };
@@ -108,7 +108,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J4_A_sword_hit_damages_what_is_in_reach()
+    public void A_sword_hit_damages_what_is_in_reach()
     {
         Put("Player", 12, -1.5f);
         Key(KeyCode.Tab);
@@ -119,7 +119,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J5_The_bow_shoots_an_arrow_that_hits_and_spends_one()
+    public void The_bow_shoots_an_arrow_that_hits_and_spends_one()
     {
         Put("Player", 12, -5);
         Wheel(1);
@@ -135,7 +135,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J5_With_no_arrows_the_bow_does_not_fire()
+    public void With_no_arrows_the_bow_does_not_fire()
     {
         Stats.numberArrows = 0;
         Wheel(1);
@@ -146,7 +146,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J6_The_torch_burns_for_its_lifetime_then_is_put_away_spending_one()
+    public void The_torch_burns_for_its_lifetime_then_is_put_away_spending_one()
     {
         Wheel(1, 4);
         Key(KeyCode.Tab);
@@ -166,7 +166,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J6_A_torch_put_away_by_hand_is_spent_once_and_none_left_means_nothing()
+    public void A_torch_put_away_by_hand_is_spent_once_and_none_left_means_nothing()
     {
         Wheel(1, 4);
         Key(KeyCode.Tab);
@@ -183,7 +183,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J7_Drinking_a_health_potion_heals_a_quarter_once_per_potion()
+    public void Drinking_a_health_potion_heals_a_quarter_once_per_potion()
     {
         Call("Player", "GetHit", 100);
         Wheel(1, 5);
@@ -197,7 +197,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J7_A_drink_spends_one_potion_of_the_kind_it_began_with()
+    public void A_drink_spends_one_potion_of_the_kind_it_began_with()
     {
         Call("Player", "GetHit", 100);
         Wheel(1, 5);
@@ -218,7 +218,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J7_An_energy_potion_is_capped_at_the_maximum()
+    public void An_energy_potion_is_capped_at_the_maximum()
     {
         Call("Player", "GetEnergyPlayer", 10);
         Wheel(1, 6);
@@ -229,7 +229,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J8_Pickups_fill_life_and_stock_up_then_vanish()
+    public void Pickups_fill_life_and_stock_up_then_vanish()
     {
         Call("Player", "GetHit", 100);
         Put("Player", -8, 10);
@@ -251,7 +251,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J8_A_pickup_adds_nothing_when_the_load_is_full()
+    public void A_pickup_adds_nothing_when_the_load_is_full()
     {
         Stats.maximumPlayerLoad = 1;
         Put("Player", -11, 13);
@@ -267,7 +267,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J9_Hits_hurt_and_kill_the_player_then_are_ignored_and_enemies_give_up()
+    public void Hits_hurt_and_kill_the_player_then_are_ignored_and_enemies_give_up()
     {
         Call("Player", "GetHit", 20);
         Assert.Equal(130, Stats.lifePlayer);
@@ -289,7 +289,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J10_K_spends_energy_which_locks_at_zero_until_a_refill()
+    public void K_spends_energy_which_locks_at_zero_until_a_refill()
     {
         Key(KeyCode.K);
         Assert.Equal(105, Stats.energyPlayer);
@@ -305,7 +305,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J11_N_gives_experience_that_raises_levels_and_carries_the_rest()
+    public void N_gives_experience_that_raises_levels_and_carries_the_rest()
     {
         Assert.Equal(150, Stats.maxLife);
         Key(KeyCode.N);
@@ -324,7 +324,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void J11_At_the_level_cap_experience_stops_at_the_threshold()
+    public void At_the_level_cap_experience_stops_at_the_threshold()
     {
         Stats.maxLevelPlayer = 3;
         Key(KeyCode.N);

@@ -4,7 +4,7 @@ using Xunit;
 public class WorldTests : Play
 {
     [Fact]
-    public void J21_The_boss_room_shows_its_camera_then_spawns_enemies_and_wakes_the_guardians_once()
+    public void The_boss_room_shows_its_camera_then_spawns_enemies_and_wakes_the_guardians_once()
     {
         Put("Player", 0, 20);
         Wait(0.1f);
@@ -29,7 +29,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J22_The_camera_zone_turns_CamB_on_inside_and_CamA_comes_back_when_left_during_the_boss_camera()
+    public void The_camera_zone_turns_CamB_on_inside_and_CamA_comes_back_when_left_during_the_boss_camera()
     {
         var zone = Get<DymCameras>("CameraZone");
         Put("Player", 0, 16);
@@ -50,7 +50,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J23_The_camera_eases_toward_the_player_and_its_offset()
+    public void The_camera_eases_toward_the_player_and_its_offset()
     {
         Wait(1);
         Assert.InRange((Position("MainCamera") - new Vector3(0, 8, -6)).magnitude, 0, 0.01f);
@@ -62,7 +62,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J24_Grass_flattens_once_and_a_drop_leaves_one_item_and_a_sound()
+    public void Grass_flattens_once_and_a_drop_leaves_one_item_and_a_sound()
     {
         Put("Player", 3, 1.5f);
         Key(KeyCode.Tab);
@@ -88,7 +88,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J24_A_tree_is_replaced_by_its_dead_tree_only_once()
+    public void A_tree_is_replaced_by_its_dead_tree_only_once()
     {
         Call("Tree", "GetHitTree", 1);
         Call("Tree", "GetHitTree", 1);
@@ -98,7 +98,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J25_The_door_opens_and_closes_with_a_sound_each_time()
+    public void The_door_opens_and_closes_with_a_sound_each_time()
     {
         Put("Player", -5, -5);
         Wait(0.1f);
@@ -112,7 +112,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void J26_Background_music_loops_and_effects_play_as_one_shots()
+    public void Background_music_loops_and_effects_play_as_one_shots()
     {
         var audio = Get<audiocontrolle>("AudioControlle");
         Assert.Equal(new[] { "ThemeClip" }, Host.Played(audio.audioSourcedefundo));

@@ -67,14 +67,14 @@ namespace UnityEngine.AI
             }
         }
 
-        Vector3 Left => hasPath ? new Vector3(target.x - transform.position.x, 0, target.z - transform.position.z) : Vector3.zero;
+        Vector3 Remaining => hasPath ? new Vector3(target.x - transform.position.x, 0, target.z - transform.position.z) : Vector3.zero;
 
-        public float remainingDistance => Left.magnitude;
+        public float remainingDistance => Remaining.magnitude;
 
         /// <summary>True from a new destination until the frame's motion has planned the straight path.</summary>
         public bool pathPending { get; private set; }
 
-        public Vector3 desiredVelocity => remainingDistance > stoppingDistance ? Left.normalized * speed : Vector3.zero;
+        public Vector3 desiredVelocity => remainingDistance > stoppingDistance ? Remaining.normalized * speed : Vector3.zero;
 
         internal void Step()
         {
@@ -82,7 +82,7 @@ namespace UnityEngine.AI
             float left = remainingDistance;
             if (left <= stoppingDistance)
                 return;
-            var way = Left.normalized;
+            var way = Remaining.normalized;
             if (speed * Time.deltaTime < left - stoppingDistance)
                 transform.position += way * (speed * Time.deltaTime);
             else // arrives: on the target, or a hair inside the stopping distance, so that rounding leaves it within
